@@ -251,7 +251,7 @@ public class GameController : MonoBehaviour {
 				rightPanel.gameObject.SetActive(activeleftPanel);
 			}
 			
-			if (activeleftPanel) {
+			if (!activeleftPanel) {
 				rightSlots[curRightSlot].transform.SetSiblingIndex(-1);
 				curRightSlot++;
 				if (curRightSlot == rightSlots.Length)

@@ -146,7 +146,7 @@ public class Inventory : MonoBehaviour {
 				if (transpa.name == panel [0].name) {
 					transpa.transform.gameObject.SetActive (true);
 				} else {
-					Start ();
+					transpa.transform.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("2")) {
@@ -155,7 +155,7 @@ public class Inventory : MonoBehaviour {
 				if (transpa.name == panel [1].name) {
 					transpa.transform.gameObject.SetActive (true);
 				} else {
-					Start ();
+					transpa.transform.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("3")) {
@@ -164,7 +164,7 @@ public class Inventory : MonoBehaviour {
 				if (transpa.name == panel [2].name) {
 					transpa.transform.gameObject.SetActive (true);
 				} else {
-					Start ();
+					transpa.transform.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("4")) {
@@ -173,7 +173,7 @@ public class Inventory : MonoBehaviour {
 				if (transpa.name == panel [3].name) {
 					transpa.transform.gameObject.SetActive (true);
 				} else {
-					Start ();
+					transpa.transform.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("5")) {
@@ -182,7 +182,7 @@ public class Inventory : MonoBehaviour {
 				if (transpa.name == panel [4].name) {
 					transpa.transform.gameObject.SetActive (true);
 				} else {
-					Start ();
+					transpa.transform.gameObject.SetActive (false);
 				}
 			}
 		}
