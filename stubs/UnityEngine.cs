@@ -33,12 +33,9 @@ namespace UnityEngine {
 		public static void DestroyImmediate(Object obj) {
 			if (obj is not GameObject go || go.destroyed)
 				return;
-			List<GameObject> all = go.Tree(false).ToList();
-			foreach (GameObject g in all)
-				foreach (Component c in g.components.ToList())
-					c.Deactivate();
+			go.Deactivate();
 			go.transform.Siblings.Remove(go.transform);
-			foreach (GameObject g in all) {
+			foreach (GameObject g in go.Tree(false)) {
 				g.destroyed = true;
 				g.components.ForEach(c => c.destroyed = true);
 			}
@@ -114,13 +111,10 @@ namespace UnityEngine {
 				return;
 			bool was = activeInHierarchy;
 			active = value;
-			if (was && !value) {
-				foreach (GameObject g in Tree(false).ToList())
-					g.components.ForEach(c => c.Deactivate());
-			}
-			else if (!was && activeInHierarchy && !Engine.loading) {
+			if (was && !value)
+				Deactivate();
+			else if (!was && activeInHierarchy && !Engine.loading)
 				Activate();
-			}
 		}
 
 		/// <summary>
@@ -130,6 +124,15 @@ namespace UnityEngine {
 			foreach (GameObject g in Tree(true).ToList())
 				foreach (Component c in g.components.ToList())
 					c.Activate();
+		}
+
+		/// <summary>
+		/// OnDisable for the enabled components of this object and its children.
+		/// </summary>
+		internal void Deactivate() {
+			foreach (GameObject g in Tree(false).ToList())
+				foreach (Component c in g.components.ToList())
+					c.Deactivate();
 		}
 
 		/// <summary>
