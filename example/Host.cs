@@ -17,7 +17,8 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// click NAME, drag CUP TARGET, key K, gui X Y, wait SECONDS or show; then one frame.
+	/// click NAME, drag CUP TARGET, key K, gui X Y, wait SECONDS or show; then one frame,
+	/// after which show prints the scene as it is drawn.
 	/// </summary>
 	public static void Do(string line) {
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -41,7 +42,6 @@ public static class Host {
 					Engine.Frame();
 				break;
 			case "show":
-				Show();
 				break;
 			default:
 				Console.WriteLine("unknown command: " + line);
@@ -49,6 +49,8 @@ public static class Host {
 		}
 		if (!Engine.Quit)
 			Engine.Frame();
+		if (w[0] == "show")
+			Show();
 	}
 
 	static void Click(string name) {

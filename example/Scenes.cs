@@ -274,6 +274,7 @@ public static class Scenes {
 		GameObject axe = Engine.Prefab(Pickup("Axe", null, 0));
 		Pickup("Stone", stone, 3);
 		Pickup("Stick", stick, 6);
+		Pickup("Stone", stone, 9);
 		Pickup("Stone", stone, 15);
 
 		inventory.invs = Stacks(12);

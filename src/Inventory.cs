@@ -354,6 +354,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k12.num - 1;
 							invs [c].item = k12.item;
 							invs [c].name = k12.name;
+							invs [c].items = k12.items;
 							k12.num = 1;
 							return;
 						}
@@ -365,6 +366,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k22.num - 1;
 							invs [c].item = k22.item;
 							invs [c].name = k22.name;
+							invs [c].items = k22.items;
 							k22.num = 1;
 							return;
 						}
@@ -376,6 +378,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k32.num - 1;
 							invs [c].item = k32.item;
 							invs [c].name = k32.name;
+							invs [c].items = k32.items;
 							k32.num = 1;
 							return;
 						}
@@ -387,6 +390,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k42.num - 1;
 							invs [c].item = k42.item;
 							invs [c].name = k42.name;
+							invs [c].items = k42.items;
 							k42.num = 1;
 							return;
 						}
@@ -398,6 +402,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k52.num - 1;
 							invs [c].item = k52.item;
 							invs [c].name = k52.name;
+							invs [c].items = k52.items;
 							k52.num = 1;
 							return;
 						}
@@ -409,6 +414,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k62.num - 1;
 							invs [c].item = k62.item;
 							invs [c].name = k62.name;
+							invs [c].items = k62.items;
 							k62.num = 1;
 							return;
 						}
@@ -420,6 +426,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k72.num - 1;
 							invs [c].item = k72.item;
 							invs [c].name = k72.name;
+							invs [c].items = k72.items;
 							k72.num = 1;
 							return;
 						}
@@ -431,6 +438,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k82.num - 1;
 							invs [c].item = k82.item;
 							invs [c].name = k82.name;
+							invs [c].items = k82.items;
 							k82.num = 1;
 							return;
 						}
@@ -442,6 +450,7 @@ public class Inventory : MonoBehaviour {
 							invs [c].num = k92.num - 1;
 							invs [c].item = k92.item;
 							invs [c].name = k92.name;
+							invs [c].items = k92.items;
 							k92.num = 1;
 							return;
 						}

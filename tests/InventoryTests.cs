@@ -46,8 +46,9 @@ public class InventoryTests : Play {
 		Holds(inv.invs[1], "Stone", 1);
 		Holds(inv.invs[2], "Stick", 1);
 		Assert.Equal("Stone", inv.invs[1].item.name);
-		Assert.Equal(1, Items());
-		Do("key E");
+		Assert.Equal(2, Items());
+		Do("key E", "key E");
+		Holds(inv.invs[1], "Stone", 2);
 		Holds(inv.invs[3], "", 0);
 		Assert.Equal(1, Items());
 	}
@@ -128,6 +129,15 @@ public class InventoryTests : Play {
 		Holds(inv.SelectedItem, "", 0);
 		Do("key 1", "key G");
 		Assert.NotNull(Engine.Find("Axe(Clone)"));
+	}
+
+	[Fact]
+	public void TheStackSplitOffACraftCellCanStillBeDropped() {
+		Open("key E", "key E", "key E", "key Q", Craft, Bag(1), Cell(0, 0), "wait 0.02");
+		Holds(inv.k12, "Stone", 1);
+		Do(Bag(1), Hotbar(0), "key G", "wait 0.02");
+		Assert.NotNull(Engine.Find("Stone(Clone)"));
+		Holds(inv.panel[0], "", 0);
 	}
 
 	[Fact]
