@@ -252,6 +252,8 @@ public class GameController : MonoBehaviour {
 			}
 			
 			if (!activeleftPanel) {
+				if (curRightSlot == rightSlots.Length)
+					return;
 				rightSlots[curRightSlot].transform.SetSiblingIndex(-1);
 				curRightSlot++;
 				if (curRightSlot == rightSlots.Length)
@@ -259,6 +261,8 @@ public class GameController : MonoBehaviour {
 				rightSlots[curRightSlot].transform.SetSiblingIndex(-1);
 			}
 			else {
+				if (curLeftSlot == leftSlots.Length)
+					return;
 				leftSlots[curLeftSlot].transform.SetSiblingIndex(-1);
 				curLeftSlot++;
 				if (curLeftSlot == leftSlots.Length)

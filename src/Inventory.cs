@@ -206,19 +206,21 @@ public class Inventory : MonoBehaviour {
 				GUI.Box (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100, Screen.height / 4, Screen.width / 5, Screen.height / 2), "Броня");
 				if (GUI.Button (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100 + Screen.width/25, Screen.height / 4 + Screen.width/25, Screen.width / 25, Screen.width / 25),brona[0].item)) {
 					// Only items flagged bronaa can be put into an armour slot; anything else
-					// stays held. The held stack replaces what the slot had.
+					// stays held. The held stack swaps with what the slot had.
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
+							Itemsss old = Copy (brona [0]);
+							Hide (old.name);
 							brona [0].item = SelectedItem.item;
 							brona [0].items = SelectedItem.items;
 							brona [0].num = SelectedItem.num;
 							brona [0].name = SelectedItem.name;
 							brona [0].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = false;
-							SelectedItem.num = 0;
-							SelectedItem.item = null;
-							SelectedItem.items = null;
-							SelectedItem.name = "";
+							SelectedItem.bronaa = old.bronaa;
+							SelectedItem.num = old.num;
+							SelectedItem.item = old.item;
+							SelectedItem.items = old.items;
+							SelectedItem.name = old.name;
 						}
 					}else if (SelectedItem.num == 0) {
 						// Taking armour out with an empty hand first hides every sibling named
@@ -245,16 +247,18 @@ public class Inventory : MonoBehaviour {
 				if (GUI.Button (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100 + Screen.width/25, Screen.height / 4 + Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25),brona[1].item)) {
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
+							Itemsss old = Copy (brona [1]);
+							Hide (old.name);
 							brona [1].item = SelectedItem.item;
 							brona [1].items = SelectedItem.items;
 							brona [1].num = SelectedItem.num;
 							brona [1].name = SelectedItem.name;
 							brona [1].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = false;
-							SelectedItem.num = 0;
-							SelectedItem.item = null;
-							SelectedItem.items = null;
-							SelectedItem.name = "";
+							SelectedItem.bronaa = old.bronaa;
+							SelectedItem.num = old.num;
+							SelectedItem.item = old.item;
+							SelectedItem.items = old.items;
+							SelectedItem.name = old.name;
 						}
 					}else if (SelectedItem.num == 0) {
 						foreach (Transform transpa in transform.parent.transform){
@@ -277,16 +281,18 @@ public class Inventory : MonoBehaviour {
 				if (GUI.Button (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100 + Screen.width/25, Screen.height / 4 + Screen.width/25+Screen.width/25*2, Screen.width / 25, Screen.width / 25),brona[2].item)) {
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
+							Itemsss old = Copy (brona [2]);
+							Hide (old.name);
 							brona [2].item = SelectedItem.item;
 							brona [2].items = SelectedItem.items;
 							brona [2].num = SelectedItem.num;
 							brona [2].name = SelectedItem.name;
 							brona [2].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = false;
-							SelectedItem.num = 0;
-							SelectedItem.item = null;
-							SelectedItem.items = null;
-							SelectedItem.name = "";
+							SelectedItem.bronaa = old.bronaa;
+							SelectedItem.num = old.num;
+							SelectedItem.item = old.item;
+							SelectedItem.items = old.items;
+							SelectedItem.name = old.name;
 						}
 					}else if (SelectedItem.num == 0) {
 						foreach (Transform transpa in transform.parent.transform){
@@ -309,16 +315,18 @@ public class Inventory : MonoBehaviour {
 				if (GUI.Button (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100 + Screen.width/25, Screen.height / 4 + Screen.width/25+Screen.width/25*3, Screen.width / 25, Screen.width / 25),brona[3].item)) {
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
+							Itemsss old = Copy (brona [3]);
+							Hide (old.name);
 							brona [3].item = SelectedItem.item;
 							brona [3].items = SelectedItem.items;
 							brona [3].num = SelectedItem.num;
 							brona [3].name = SelectedItem.name;
 							brona [3].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = false;
-							SelectedItem.num = 0;
-							SelectedItem.item = null;
-							SelectedItem.items = null;
-							SelectedItem.name = "";
+							SelectedItem.bronaa = old.bronaa;
+							SelectedItem.num = old.num;
+							SelectedItem.item = old.item;
+							SelectedItem.items = old.items;
+							SelectedItem.name = old.name;
 						}
 					}else if (SelectedItem.num == 0) {
 						foreach (Transform transpa in transform.parent.transform){
@@ -457,24 +465,28 @@ public class Inventory : MonoBehaviour {
 					}
 				}
 
-				// Putting a stack onto a craft cell adds to its count and takes the held name and
-				// icon, whatever name the cell had before. With nothing held, a click takes the
-				// whole cell into the hand.
+				// Putting a stack onto a craft cell with the same name adds to its count; a
+				// different name swaps with the cell. With nothing held, a click takes the whole
+				// cell into the hand.
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k12.item)) {
 					if (SelectedItem.num > 0) {
-						k12.num+=SelectedItem.num;
+						Itemsss old = k12.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k12);
+						k12.num+=SelectedItem.num - old.num;
 						k12.name = SelectedItem.name;
 						k12.item = SelectedItem.item;
 						k12.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k12.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k12.num;
 						SelectedItem.name = k12.name;
 						SelectedItem.item = k12.item;
 						SelectedItem.items = k12.items;
+						SelectedItem.bronaa = k12.bronaa;
 						k12.items = null;
 						k12.num = 0;
 						k12.name = "";
@@ -483,19 +495,23 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k22.item)) {
 					if (SelectedItem.num > 0) {
-						k22.num+=SelectedItem.num;
+						Itemsss old = k22.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k22);
+						k22.num+=SelectedItem.num - old.num;
 						k22.name = SelectedItem.name;
 						k22.item = SelectedItem.item;
 						k22.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k22.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k22.num;
 						SelectedItem.name = k22.name;
 						SelectedItem.item = k22.item;
 						SelectedItem.items = k22.items;
+						SelectedItem.bronaa = k22.bronaa;
 						k22.items = null;
 						k22.num = 0;
 						k22.name = "";
@@ -504,19 +520,23 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k32.item)) {
 					if (SelectedItem.num > 0) {
-						k32.num+=SelectedItem.num;
+						Itemsss old = k32.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k32);
+						k32.num+=SelectedItem.num - old.num;
 						k32.name = SelectedItem.name;
 						k32.item = SelectedItem.item;
 						k32.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k32.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k32.num;
 						SelectedItem.name = k32.name;
 						SelectedItem.item = k32.item;
 						SelectedItem.items = k32.items;
+						SelectedItem.bronaa = k32.bronaa;
 						k32.items = null;
 						k32.num = 0;
 						k32.name = "";
@@ -525,19 +545,23 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k42.item)) {
 					if (SelectedItem.num > 0) {
-						k42.num+=SelectedItem.num;
+						Itemsss old = k42.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k42);
+						k42.num+=SelectedItem.num - old.num;
 						k42.name = SelectedItem.name;
 						k42.item = SelectedItem.item;
 						k42.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k42.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k42.num;
 						SelectedItem.name = k42.name;
 						SelectedItem.item = k42.item;
 						SelectedItem.items = k42.items;
+						SelectedItem.bronaa = k42.bronaa;
 						k42.items = null;
 						k42.num = 0;
 						k42.name = "";
@@ -546,19 +570,23 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k52.item)) {
 					if (SelectedItem.num > 0) {
-						k52.num+=SelectedItem.num;
+						Itemsss old = k52.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k52);
+						k52.num+=SelectedItem.num - old.num;
 						k52.name = SelectedItem.name;
 						k52.item = SelectedItem.item;
 						k52.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k52.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k52.num;
 						SelectedItem.name = k52.name;
 						SelectedItem.item = k52.item;
 						SelectedItem.items = k52.items;
+						SelectedItem.bronaa = k52.bronaa;
 						k52.items = null;
 						k52.num = 0;
 						k52.name = "";
@@ -567,19 +595,23 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k62.item)) {
 					if (SelectedItem.num > 0) {
-						k62.num+=SelectedItem.num;
+						Itemsss old = k62.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k62);
+						k62.num+=SelectedItem.num - old.num;
 						k62.name = SelectedItem.name;
 						k62.item = SelectedItem.item;
 						k62.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k62.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k62.num;
 						SelectedItem.name = k62.name;
 						SelectedItem.item = k62.item;
 						SelectedItem.items = k62.items;
+						SelectedItem.bronaa = k62.bronaa;
 						k62.items = null;
 						k62.num = 0;
 						k62.name = "";
@@ -588,19 +620,23 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k72.item)) {
 					if (SelectedItem.num > 0) {
-						k72.num+=SelectedItem.num;
+						Itemsss old = k72.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k72);
+						k72.num+=SelectedItem.num - old.num;
 						k72.name = SelectedItem.name;
 						k72.item = SelectedItem.item;
 						k72.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k72.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k72.num;
 						SelectedItem.name = k72.name;
 						SelectedItem.item = k72.item;
 						SelectedItem.items = k72.items;
+						SelectedItem.bronaa = k72.bronaa;
 						k72.items = null;
 						k72.num = 0;
 						k72.name = "";
@@ -609,19 +645,23 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k82.item)) {
 					if (SelectedItem.num > 0) {
-						k82.num+=SelectedItem.num;
+						Itemsss old = k82.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k82);
+						k82.num+=SelectedItem.num - old.num;
 						k82.name = SelectedItem.name;
 						k82.item = SelectedItem.item;
 						k82.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k82.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k82.num;
 						SelectedItem.name = k82.name;
 						SelectedItem.item = k82.item;
 						SelectedItem.items = k82.items;
+						SelectedItem.bronaa = k82.bronaa;
 						k82.items = null;
 						k82.num = 0;
 						k82.name = "";
@@ -630,39 +670,44 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k92.item)) {
 					if (SelectedItem.num > 0) {
-						k92.num+=SelectedItem.num;
+						Itemsss old = k92.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k92);
+						k92.num+=SelectedItem.num - old.num;
 						k92.name = SelectedItem.name;
 						k92.item = SelectedItem.item;
 						k92.items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						k92.bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k92.num;
 						SelectedItem.name = k92.name;
 						SelectedItem.item = k92.item;
 						SelectedItem.items = k92.items;
+						SelectedItem.bronaa = k92.bronaa;
 						k92.items = null;
 						k92.num = 0;
 						k92.name = "";
 						k92.item = null;
 					}
 				}
-				// The result button sits in a fourth column, on the middle row of the grid.
-				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25 *3, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), "")) {
+				// The result button sits in a fourth column, on the middle row of the grid. It
+				// crafts only while the hand is empty.
+				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25 *3, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), "") && SelectedItem.num == 0) {
 					for (int g = 0; g < recep.Length; g++) {
 							// A recipe matches only when all nine cell names equal the recipe's
 							// names, position by position. An empty cell has name "", so the
 							// recipe must also hold "" at that position.
 							if (k12.name == recep[g].k1.name && k22.name == recep[g].k2.name && k32.name == recep[g].k3.name && k42.name == recep[g].k4.name && k52.name == recep[g].k5.name && k62.name == recep[g].k6.name && k72.name == recep[g].k7.name && k82.name == recep[g].k8.name && k92.name == recep[g].k9.name) {
-								// The crafted result replaces whatever SelectedItem held, always
-								// with a count of 1. Every cell is then emptied, whatever its
-								// count.
+								// The crafted result goes into the empty hand, always with a
+								// count of 1. Every cell is then emptied, whatever its count.
 								SelectedItem.num = 1;
 								SelectedItem.name = recep[g].name;
 								SelectedItem.item = recep[g].createdItem;
 								SelectedItem.items = recep[g].items;
+								SelectedItem.bronaa = false;
 								k12.name = "";
 								k12.item = null;
 								k12.num = 0;
@@ -717,31 +762,37 @@ public class Inventory : MonoBehaviour {
 			if (GUI.Button (new Rect (Screen.width / 3 + r * Screen.width / 25, Screen.height - Screen.width / 25, Screen.width / 25, Screen.width / 25), panel [r].item) && enab == true) {
 				if (SelectedItem.num > 0) {
 					// A stack with the same name merges and the counts add up. A different name
-					// replaces the slot's contents with the held stack.
+					// swaps with the slot's contents.
 					if (SelectedItem.name == panel[r].name) {
 						panel [r].num += SelectedItem.num;
 						panel [r].name = SelectedItem.name;
 						panel [r].item = SelectedItem.item;
 						panel [r].items = SelectedItem.items;
+						panel [r].bronaa = SelectedItem.bronaa;
 						SelectedItem.num = 0;
 						SelectedItem.name = "";
 						SelectedItem.item = null;
 						SelectedItem.items = null;
+						SelectedItem.bronaa = false;
 					}else {
+						Itemsss old = Copy (panel [r]);
 						panel [r].num = SelectedItem.num;
 						panel [r].name = SelectedItem.name;
 						panel [r].item = SelectedItem.item;
 						panel [r].items = SelectedItem.items;
-						SelectedItem.num = 0;
-						SelectedItem.name = "";
-						SelectedItem.item = null;
-						SelectedItem.items = null;
+						panel [r].bronaa = SelectedItem.bronaa;
+						SelectedItem.num = old.num;
+						SelectedItem.name = old.name;
+						SelectedItem.item = old.item;
+						SelectedItem.items = old.items;
+						SelectedItem.bronaa = old.bronaa;
 					}
 				} else if (panel[r].num > 0) {
 					SelectedItem.num = panel [r].num;
 					SelectedItem.name = panel [r].name;
 					SelectedItem.item = panel [r].item;
 					SelectedItem.items = panel [r].items;
+					SelectedItem.bronaa = panel [r].bronaa;
 					panel [r].num = 0;
 					panel [r].name = "";
 					panel [r].item = null;
@@ -758,22 +809,20 @@ public class Inventory : MonoBehaviour {
 			int invs3 = 1;
 			int inv = 0;
 			for (int r = 0; r < invs.Length; r++) {
-				if (r <= 13) {
-					inv = r;
-				}
-				if (r == 13-1) {
+				inv = r % 12;
+				if (inv == 0 && r > 0) {
 					invs3++;
 				}
 				if (r>24) {
-					r = 24;
+					break;
 				}
 				// The bag's x origin is Screen.width/3.8, which is 263 at width 1000. Each cell is
-				// Screen.width/25 square, and rows step down by the same amount as invs3 grows.
+				// Screen.width/25 square, and rows of 12 step down by the same amount as invs3 grows.
+				// Slots past index 24 are not drawn.
 				if (GUI.Button (new Rect (Screen.width / (2+(2-0.2f)) + inv * Screen.width / 25, Screen.height /3.8f + invs3 * Screen.width / 25, Screen.width / 25, Screen.width / 25), invs[r].item)) {
 					if (SelectedItem.num > 0) {
 						// Bag slots carry the bronaa flag across moves, so armour keeps its flag
-						// while it sits in the bag. Hotbar slots and craft cells do not copy the
-						// flag.
+						// while it sits in the bag. Hotbar slots and craft cells carry it too.
 						if (SelectedItem.name == invs[r].name) {
 							invs [r].num += SelectedItem.num;
 							invs [r].name = SelectedItem.name;
@@ -786,16 +835,17 @@ public class Inventory : MonoBehaviour {
 							SelectedItem.items = null;
 							SelectedItem.bronaa = false;
 						}else {
+							Itemsss old = Copy (invs [r]);
 							invs [r].num = SelectedItem.num;
 							invs [r].name = SelectedItem.name;
 							invs [r].item = SelectedItem.item;
 							invs [r].items = SelectedItem.items;
 							invs [r].bronaa = SelectedItem.bronaa;
-							SelectedItem.num = 0;
-							SelectedItem.name = "";
-							SelectedItem.item = null;
-							SelectedItem.items = null;
-							SelectedItem.bronaa = false;
+							SelectedItem.num = old.num;
+							SelectedItem.name = old.name;
+							SelectedItem.item = old.item;
+							SelectedItem.items = old.items;
+							SelectedItem.bronaa = old.bronaa;
 						}
 					} else if (invs[r].num > 0) {
 						SelectedItem.num = invs [r].num;
@@ -854,5 +904,19 @@ public class Inventory : MonoBehaviour {
 		// The selection frame sits on hotbar index selectPan − 1. With selectPan at 0, before any
 		// number key is pressed, it is drawn one slot to the left of the first slot.
 		GUI.DrawTexture (new Rect (Screen.width / 3 + (selectPan - 1) * Screen.width / 25, Screen.height - Screen.width / 25, Screen.width / 25, Screen.width / 25), select);
+	}
+
+	// A copy of a stack, so that it can be swapped with the held one.
+	Itemsss Copy (Itemsss stack) {
+		return new Itemsss { name = stack.name, item = stack.item, num = stack.num, items = stack.items, bronaa = stack.bronaa };
+	}
+
+	// Hides the model of a piece of armour that leaves its slot.
+	void Hide (string model) {
+		foreach (Transform transpa in transform.parent.transform){
+			if (transpa.name == model){
+				transpa.transform.gameObject.SetActive(false);
+			}
+		}
 	}
 }

@@ -44,13 +44,13 @@ public class Slot : MonoBehaviour, IDropHandler {
 	/// </summary>
 	bool NeededSlot(){
 		bool res = false;
-		if(!bottomSlot && upperSlot.transform.childCount == 0){
+		if(!bottomSlot && (!upperSlot || upperSlot.transform.childCount == 0)){
 			res = true;
 		}else
-		if(bottomSlot.transform.childCount >0 && upperSlot && upperSlot.transform.childCount == 0){
+		if(bottomSlot && bottomSlot.transform.childCount >0 && upperSlot && upperSlot.transform.childCount == 0){
 			res = true;
 		}else
-		if(bottomSlot.transform.childCount >0 && !upperSlot){
+		if(bottomSlot && bottomSlot.transform.childCount >0 && !upperSlot){
 			res = true;
 		}
 

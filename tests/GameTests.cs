@@ -70,8 +70,11 @@ public class GameTests : Play {
 		Assert.Equal("L2", Parent("CupL2"));
 		Do(Pyramid[2..]);
 		Do(Stacks);
-		Assert.DoesNotContain("Exception", Printed());
 		Assert.Equal("2/2", Text("Counter"));
+		// A cup moved across into the other stack fills both counters again, and the next drop back
+		// undoes a step with nothing left to undo.
+		Do("drag CupL3 O1", "drag CupR3 L3", "drag CupL3 R3");
+		Assert.DoesNotContain("Exception", Printed());
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +66,12 @@ public class InventoryTests : Play {
 		Do("key Q", "wait 0.02");
 		Assert.False(Shown("CameraTwo"));
 		Assert.Equal(5, Engine.LastGui.Count(c => c.Kind == "Button"));
+
+		inv.invs = Enumerable.Range(0, 26).Select(i => new Inventory.Itemsss { name = "" }).ToArray();
+		Assert.True(Task.Run(() => Do("key Q", "wait 0.02")).Wait(5000));
+		var bag = Engine.LastGui.Where(c => c.Kind == "Button" && c.Rect.y > 150 && c.Rect.y < 450).Select(c => c.Rect).ToList();
+		Assert.Equal(25, bag.Distinct().Count());
+		Assert.All(bag, r => Assert.True(r.x + r.width <= 750 && r.y + r.height <= 450));
 	}
 
 	[Fact]
@@ -74,12 +81,14 @@ public class InventoryTests : Play {
 		Holds(inv.invs[1], "", 0);
 		Do(Hotbar(0), Bag(2), Hotbar(0));
 		Holds(inv.panel[0], "Stick", 1);
+		Holds(inv.SelectedItem, "Stone", 1);
 		inv.invs[3] = new Inventory.Itemsss { name = "Stick", num = 2, item = new Texture2D("Stick") };
 		Do(Bag(3), Hotbar(0));
 		Holds(inv.panel[0], "Stick", 3);
+		Holds(inv.invs[3], "Stone", 1);
 		Do(Hotbar(0), Bag(0));
 		Holds(inv.invs[0], "Stick", 3);
-		Holds(inv.SelectedItem, "", 0);
+		Holds(inv.SelectedItem, "Helmet", 1);
 	}
 
 	[Fact]
@@ -119,7 +128,12 @@ public class InventoryTests : Play {
 		Do(Bag(1), Cell(0, 0), "wait 0.02");
 		Holds(inv.k12, "Stone", 1);
 		Holds(inv.invs[1], "Stone", 1);
-		Do(Bag(2), Cell(0, 1), Result);
+		Do(Bag(2), Cell(0, 0));
+		Holds(inv.k12, "Stick", 1);
+		Holds(inv.SelectedItem, "Stone", 1);
+		Do(Cell(0, 0), Cell(0, 1), Bag(1), Result);
+		Holds(inv.SelectedItem, "Stone", 1);
+		Do(Bag(1), Result);
 		Holds(inv.SelectedItem, "Axe", 1);
 		Holds(inv.k12, "", 0);
 		Holds(inv.k22, "", 0);
@@ -147,6 +161,12 @@ public class InventoryTests : Play {
 		Holds(inv.SelectedItem, "Stone", 1);
 		Do(Bag(1), Bag(0), ArmourSlot(0), "wait 0.02");
 		Holds(inv.brona[0], "Helmet", 1);
+		Assert.True(Shown("Helmet"));
+		inv.invs[2] = new Inventory.Itemsss { name = "Cap", num = 1, bronaa = true };
+		Do(Bag(2), ArmourSlot(0));
+		Holds(inv.SelectedItem, "Helmet", 1);
+		Assert.False(Shown("Helmet"));
+		Do(ArmourSlot(0), Bag(2), "wait 0.02");
 		Assert.True(Shown("Helmet"));
 		Do(ArmourSlot(0));
 		Holds(inv.SelectedItem, "Helmet", 1);
