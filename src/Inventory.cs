@@ -470,8 +470,8 @@ public class Inventory : MonoBehaviour {
 				// cell into the hand.
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k12.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k12.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k12);
-						k12.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k12);
+						k12.num+=SelectedItem.num;
 						k12.name = SelectedItem.name;
 						k12.item = SelectedItem.item;
 						k12.items = SelectedItem.items;
@@ -495,8 +495,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k22.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k22.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k22);
-						k22.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k22);
+						k22.num+=SelectedItem.num;
 						k22.name = SelectedItem.name;
 						k22.item = SelectedItem.item;
 						k22.items = SelectedItem.items;
@@ -520,8 +520,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k32.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k32.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k32);
-						k32.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k32);
+						k32.num+=SelectedItem.num;
 						k32.name = SelectedItem.name;
 						k32.item = SelectedItem.item;
 						k32.items = SelectedItem.items;
@@ -545,8 +545,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k42.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k42.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k42);
-						k42.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k42);
+						k42.num+=SelectedItem.num;
 						k42.name = SelectedItem.name;
 						k42.item = SelectedItem.item;
 						k42.items = SelectedItem.items;
@@ -570,8 +570,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k52.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k52.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k52);
-						k52.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k52);
+						k52.num+=SelectedItem.num;
 						k52.name = SelectedItem.name;
 						k52.item = SelectedItem.item;
 						k52.items = SelectedItem.items;
@@ -595,8 +595,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k62.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k62.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k62);
-						k62.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k62);
+						k62.num+=SelectedItem.num;
 						k62.name = SelectedItem.name;
 						k62.item = SelectedItem.item;
 						k62.items = SelectedItem.items;
@@ -620,8 +620,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k72.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k72.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k72);
-						k72.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k72);
+						k72.num+=SelectedItem.num;
 						k72.name = SelectedItem.name;
 						k72.item = SelectedItem.item;
 						k72.items = SelectedItem.items;
@@ -645,8 +645,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k82.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k82.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k82);
-						k82.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k82);
+						k82.num+=SelectedItem.num;
 						k82.name = SelectedItem.name;
 						k82.item = SelectedItem.item;
 						k82.items = SelectedItem.items;
@@ -670,8 +670,8 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k92.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = k92.name == SelectedItem.name ? new Itemsss { name = "" } : Copy (k92);
-						k92.num+=SelectedItem.num - old.num;
+						Itemsss old = Back (k92);
+						k92.num+=SelectedItem.num;
 						k92.name = SelectedItem.name;
 						k92.item = SelectedItem.item;
 						k92.items = SelectedItem.items;
@@ -909,6 +909,17 @@ public class Inventory : MonoBehaviour {
 	// A copy of a stack, so that it can be swapped with the held one.
 	Itemsss Copy (Itemsss stack) {
 		return new Itemsss { name = stack.name, item = stack.item, num = stack.num, items = stack.items, bronaa = stack.bronaa };
+	}
+
+	// What the hand gets back for a stack put onto a craft cell: nothing for the same item, else the
+	// cell's stack, whose count leaves the cell.
+	Itemsss Back (Itemsss cell) {
+		if (cell.name == SelectedItem.name) {
+			return new Itemsss { name = "" };
+		}
+		Itemsss old = Copy (cell);
+		cell.num = 0;
+		return old;
 	}
 
 	// Hides the model of a piece of armour that leaves its slot.
