@@ -235,12 +235,12 @@ public static class Scenes {
 		return slots;
 	}
 
-	static Inventory.Itemsss Stack(string name = "", int num = 0, bool armour = false) {
-		return new Inventory.Itemsss { name = name, num = num, bronaa = armour, item = num > 0 ? new Texture2D(name) : null };
+	static Inventory.ItemStack Stack(string name = "", int num = 0, bool armour = false) {
+		return new Inventory.ItemStack { name = name, num = num, bronaa = armour, item = num > 0 ? new Texture2D(name) : null };
 	}
 
-	static Inventory.Itemsss[] Stacks(int count) {
-		Inventory.Itemsss[] stacks = new Inventory.Itemsss[count];
+	static Inventory.ItemStack[] Stacks(int count) {
+		Inventory.ItemStack[] stacks = new Inventory.ItemStack[count];
 		for (int i = 0; i < count; i++)
 			stacks[i] = Stack();
 		return stacks;

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class Inventory : MonoBehaviour {
 	public Texture2D select;
 	[System.Serializable]
-	public class Itemsss{
+	public class ItemStack{
 		public string name;
 		public Texture2D item;
 		public int num;
@@ -21,34 +21,34 @@ public class Inventory : MonoBehaviour {
 		public string name;
 		public Texture2D createdItem;
 		public GameObject items;
-		public Itemsss k1;
-		public Itemsss k2;
-		public Itemsss k3;
-		public Itemsss k4;
-		public Itemsss k5;
-		public Itemsss k6;
-		public Itemsss k7;
-		public Itemsss k8;
-		public Itemsss k9;
+		public ItemStack k1;
+		public ItemStack k2;
+		public ItemStack k3;
+		public ItemStack k4;
+		public ItemStack k5;
+		public ItemStack k6;
+		public ItemStack k7;
+		public ItemStack k8;
+		public ItemStack k9;
 	}
 	public GameObject cameraTwo;
-	public Itemsss[] invs;
-	public Itemsss[] panel;
+	public ItemStack[] invs;
+	public ItemStack[] panel;
 	public rec[] recep;
-	public Itemsss[] brona;
+	public ItemStack[] brona;
 	/// <summary>
 	/// The nine craft cells follow the same column order as the recipe fields.
 	/// </summary>
-	public Itemsss k12;
-	public Itemsss k22;
-	public Itemsss k32;
-	public Itemsss k42;
-	public Itemsss k52;
-	public Itemsss k62;
-	public Itemsss k72;
-	public Itemsss k82;
-	public Itemsss k92;
-	public Itemsss SelectedItem;
+	public ItemStack k12;
+	public ItemStack k22;
+	public ItemStack k32;
+	public ItemStack k42;
+	public ItemStack k52;
+	public ItemStack k62;
+	public ItemStack k72;
+	public ItemStack k82;
+	public ItemStack k92;
+	public ItemStack SelectedItem;
 	public int selectPan;
 	public bool enab;
 	bool ka12;
@@ -209,7 +209,7 @@ public class Inventory : MonoBehaviour {
 					// stays held. The held stack swaps with what the slot had.
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
-							Itemsss old = Copy (brona [0]);
+							ItemStack old = Copy (brona [0]);
 							Hide (old.name);
 							brona [0].item = SelectedItem.item;
 							brona [0].items = SelectedItem.items;
@@ -247,7 +247,7 @@ public class Inventory : MonoBehaviour {
 				if (GUI.Button (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100 + Screen.width/25, Screen.height / 4 + Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25),brona[1].item)) {
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
-							Itemsss old = Copy (brona [1]);
+							ItemStack old = Copy (brona [1]);
 							Hide (old.name);
 							brona [1].item = SelectedItem.item;
 							brona [1].items = SelectedItem.items;
@@ -281,7 +281,7 @@ public class Inventory : MonoBehaviour {
 				if (GUI.Button (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100 + Screen.width/25, Screen.height / 4 + Screen.width/25+Screen.width/25*2, Screen.width / 25, Screen.width / 25),brona[2].item)) {
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
-							Itemsss old = Copy (brona [2]);
+							ItemStack old = Copy (brona [2]);
 							Hide (old.name);
 							brona [2].item = SelectedItem.item;
 							brona [2].items = SelectedItem.items;
@@ -315,7 +315,7 @@ public class Inventory : MonoBehaviour {
 				if (GUI.Button (new Rect (Screen.width / 4 + Screen.width / 2 + Screen.width / 100 + Screen.width/25, Screen.height / 4 + Screen.width/25+Screen.width/25*3, Screen.width / 25, Screen.width / 25),brona[3].item)) {
 					if (SelectedItem.num > 0) {
 						if (SelectedItem.bronaa == true) {
-							Itemsss old = Copy (brona [3]);
+							ItemStack old = Copy (brona [3]);
 							Hide (old.name);
 							brona [3].item = SelectedItem.item;
 							brona [3].items = SelectedItem.items;
@@ -470,7 +470,7 @@ public class Inventory : MonoBehaviour {
 				// cell into the hand.
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k12.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k12);
+						ItemStack old = Back (k12);
 						k12.num+=SelectedItem.num;
 						k12.name = SelectedItem.name;
 						k12.item = SelectedItem.item;
@@ -495,7 +495,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k22.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k22);
+						ItemStack old = Back (k22);
 						k22.num+=SelectedItem.num;
 						k22.name = SelectedItem.name;
 						k22.item = SelectedItem.item;
@@ -520,7 +520,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k32.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k32);
+						ItemStack old = Back (k32);
 						k32.num+=SelectedItem.num;
 						k32.name = SelectedItem.name;
 						k32.item = SelectedItem.item;
@@ -545,7 +545,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k42.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k42);
+						ItemStack old = Back (k42);
 						k42.num+=SelectedItem.num;
 						k42.name = SelectedItem.name;
 						k42.item = SelectedItem.item;
@@ -570,7 +570,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k52.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k52);
+						ItemStack old = Back (k52);
 						k52.num+=SelectedItem.num;
 						k52.name = SelectedItem.name;
 						k52.item = SelectedItem.item;
@@ -595,7 +595,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k62.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k62);
+						ItemStack old = Back (k62);
 						k62.num+=SelectedItem.num;
 						k62.name = SelectedItem.name;
 						k62.item = SelectedItem.item;
@@ -620,7 +620,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25, Screen.width / 25, Screen.width / 25), k72.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k72);
+						ItemStack old = Back (k72);
 						k72.num+=SelectedItem.num;
 						k72.name = SelectedItem.name;
 						k72.item = SelectedItem.item;
@@ -645,7 +645,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25, Screen.width / 25, Screen.width / 25), k82.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k82);
+						ItemStack old = Back (k82);
 						k82.num+=SelectedItem.num;
 						k82.name = SelectedItem.name;
 						k82.item = SelectedItem.item;
@@ -670,7 +670,7 @@ public class Inventory : MonoBehaviour {
 				}
 				if (GUI.Button (new Rect ((Screen.width/4 + Screen.height/5)/8 + Screen.width / 25+Screen.width / 25+Screen.width / 25, Screen.height / 4 + Screen.width / 25+Screen.width/25+Screen.width/25, Screen.width / 25, Screen.width / 25), k92.item)) {
 					if (SelectedItem.num > 0) {
-						Itemsss old = Back (k92);
+						ItemStack old = Back (k92);
 						k92.num+=SelectedItem.num;
 						k92.name = SelectedItem.name;
 						k92.item = SelectedItem.item;
@@ -775,7 +775,7 @@ public class Inventory : MonoBehaviour {
 						SelectedItem.items = null;
 						SelectedItem.bronaa = false;
 					}else {
-						Itemsss old = Copy (panel [r]);
+						ItemStack old = Copy (panel [r]);
 						panel [r].num = SelectedItem.num;
 						panel [r].name = SelectedItem.name;
 						panel [r].item = SelectedItem.item;
@@ -835,7 +835,7 @@ public class Inventory : MonoBehaviour {
 							SelectedItem.items = null;
 							SelectedItem.bronaa = false;
 						}else {
-							Itemsss old = Copy (invs [r]);
+							ItemStack old = Copy (invs [r]);
 							invs [r].num = SelectedItem.num;
 							invs [r].name = SelectedItem.name;
 							invs [r].item = SelectedItem.item;
@@ -907,17 +907,17 @@ public class Inventory : MonoBehaviour {
 	}
 
 	// A copy of a stack, so that it can be swapped with the held one.
-	Itemsss Copy (Itemsss stack) {
-		return new Itemsss { name = stack.name, item = stack.item, num = stack.num, items = stack.items, bronaa = stack.bronaa };
+	ItemStack Copy (ItemStack stack) {
+		return new ItemStack { name = stack.name, item = stack.item, num = stack.num, items = stack.items, bronaa = stack.bronaa };
 	}
 
 	// What the hand gets back for a stack put onto a craft cell: nothing for the same item, else the
 	// cell's stack, whose count leaves the cell.
-	Itemsss Back (Itemsss cell) {
+	ItemStack Back (ItemStack cell) {
 		if (cell.name == SelectedItem.name) {
-			return new Itemsss { name = "" };
+			return new ItemStack { name = "" };
 		}
-		Itemsss old = Copy (cell);
+		ItemStack old = Copy (cell);
 		cell.num = 0;
 		return old;
 	}

@@ -29,7 +29,7 @@ public class InventoryTests : Play {
 		return $"gui 820 {210 + 40 * i}";
 	}
 
-	static void Holds(Inventory.Itemsss stack, string name, int num) {
+	static void Holds(Inventory.ItemStack stack, string name, int num) {
 		Assert.Equal((name, num), (stack.name, stack.num));
 	}
 
@@ -67,7 +67,7 @@ public class InventoryTests : Play {
 		Assert.False(Shown("CameraTwo"));
 		Assert.Equal(5, Engine.LastGui.Count(c => c.Kind == "Button"));
 
-		inv.invs = Enumerable.Range(0, 26).Select(i => new Inventory.Itemsss { name = "" }).ToArray();
+		inv.invs = Enumerable.Range(0, 26).Select(i => new Inventory.ItemStack { name = "" }).ToArray();
 		Assert.True(Task.Run(() => Do("key Q", "wait 0.02")).Wait(5000));
 		var bag = Engine.LastGui.Where(c => c.Kind == "Button" && c.Rect.y > 150 && c.Rect.y < 450).Select(c => c.Rect).ToList();
 		Assert.Equal(25, bag.Distinct().Count());
@@ -82,7 +82,7 @@ public class InventoryTests : Play {
 		Do(Hotbar(0), Bag(2), Hotbar(0));
 		Holds(inv.panel[0], "Stick", 1);
 		Holds(inv.SelectedItem, "Stone", 1);
-		inv.invs[3] = new Inventory.Itemsss { name = "Stick", num = 2, item = new Texture2D("Stick") };
+		inv.invs[3] = new Inventory.ItemStack { name = "Stick", num = 2, item = new Texture2D("Stick") };
 		Do(Bag(3), Hotbar(0));
 		Holds(inv.panel[0], "Stick", 3);
 		Holds(inv.invs[3], "Stone", 1);
@@ -95,8 +95,8 @@ public class InventoryTests : Play {
 	public void NumberKeysSelectAHotbarSlotAndShowItsModel() {
 		Open();
 		Assert.False(Held("Axe") || Held("Stone"));
-		inv.panel[0] = new Inventory.Itemsss { name = "Stone", num = 1 };
-		inv.panel[1] = new Inventory.Itemsss { name = "Axe", num = 1 };
+		inv.panel[0] = new Inventory.ItemStack { name = "Stone", num = 1 };
+		inv.panel[1] = new Inventory.ItemStack { name = "Axe", num = 1 };
 		Do("key 2");
 		Assert.True(Held("Axe"));
 		Assert.False(Held("Stone"));
@@ -162,7 +162,7 @@ public class InventoryTests : Play {
 		Do(Bag(1), Bag(0), ArmourSlot(0), "wait 0.02");
 		Holds(inv.brona[0], "Helmet", 1);
 		Assert.True(Shown("Helmet"));
-		inv.invs[2] = new Inventory.Itemsss { name = "Cap", num = 1, bronaa = true };
+		inv.invs[2] = new Inventory.ItemStack { name = "Cap", num = 1, bronaa = true };
 		Do(Bag(2), ArmourSlot(0));
 		Holds(inv.SelectedItem, "Helmet", 1);
 		Assert.False(Shown("Helmet"));
