@@ -65,8 +65,8 @@ public class Inventory : MonoBehaviour {
 	bool createss;
 	// Use this for initialization
 	void Start () {
-		foreach (Transform transpa in transform) {
-			transpa.transform.gameObject.SetActive(false);
+		foreach (Transform child in transform) {
+			child.gameObject.SetActive(false);
 		}
 	}
 
@@ -75,9 +75,9 @@ public class Inventory : MonoBehaviour {
 		// Every frame, each sibling whose name matches an armour slot's name is switched on.
 		// Children hidden while armour is being removed come back on the next frame if their name
 		// is still in an armour slot.
-		foreach (Transform transpa in transform.parent.transform){
-			if (transpa.name == brona[0].name || transpa.name == brona[1].name || transpa.name == brona[2].name || transpa.name == brona[3].name){
-				transpa.transform.gameObject.SetActive(true);
+		foreach (Transform child in transform.parent){
+			if (child.name == brona[0].name || child.name == brona[1].name || child.name == brona[2].name || child.name == brona[3].name){
+				child.gameObject.SetActive(true);
 			}
 		}
 		cameraTwo.SetActive(enab);
@@ -142,47 +142,47 @@ public class Inventory : MonoBehaviour {
 		// matches that hotbar slot.
 		if (Input.GetKeyDown ("1")) {
 			selectPan = 1;
-			foreach (Transform transpa in transform) {
-				if (transpa.name == panel [0].name) {
-					transpa.transform.gameObject.SetActive (true);
+			foreach (Transform child in transform) {
+				if (child.name == panel [0].name) {
+					child.gameObject.SetActive (true);
 				} else {
-					transpa.transform.gameObject.SetActive (false);
+					child.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("2")) {
 			selectPan = 2;
-			foreach (Transform transpa in transform) {
-				if (transpa.name == panel [1].name) {
-					transpa.transform.gameObject.SetActive (true);
+			foreach (Transform child in transform) {
+				if (child.name == panel [1].name) {
+					child.gameObject.SetActive (true);
 				} else {
-					transpa.transform.gameObject.SetActive (false);
+					child.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("3")) {
 			selectPan = 3;
-			foreach (Transform transpa in transform) {
-				if (transpa.name == panel [2].name) {
-					transpa.transform.gameObject.SetActive (true);
+			foreach (Transform child in transform) {
+				if (child.name == panel [2].name) {
+					child.gameObject.SetActive (true);
 				} else {
-					transpa.transform.gameObject.SetActive (false);
+					child.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("4")) {
 			selectPan = 4;
-			foreach (Transform transpa in transform) {
-				if (transpa.name == panel [3].name) {
-					transpa.transform.gameObject.SetActive (true);
+			foreach (Transform child in transform) {
+				if (child.name == panel [3].name) {
+					child.gameObject.SetActive (true);
 				} else {
-					transpa.transform.gameObject.SetActive (false);
+					child.gameObject.SetActive (false);
 				}
 			}
 		}else if (Input.GetKeyDown ("5")) {
 			selectPan = 5;
-			foreach (Transform transpa in transform) {
-				if (transpa.name == panel [4].name) {
-					transpa.transform.gameObject.SetActive (true);
+			foreach (Transform child in transform) {
+				if (child.name == panel [4].name) {
+					child.gameObject.SetActive (true);
 				} else {
-					transpa.transform.gameObject.SetActive (false);
+					child.gameObject.SetActive (false);
 				}
 			}
 		}
@@ -226,9 +226,9 @@ public class Inventory : MonoBehaviour {
 						// Taking armour out with an empty hand first hides every sibling named
 						// after any armour slot. This runs before the slot is cleared, while
 						// brona[0].name still holds the removed piece's name.
-						foreach (Transform transpa in transform.parent.transform){
-							if (transpa.name == brona[0].name || transpa.name == brona[1].name || transpa.name == brona[2].name || transpa.name == brona[3].name){
-								transpa.transform.gameObject.SetActive(false);
+						foreach (Transform child in transform.parent){
+							if (child.name == brona[0].name || child.name == brona[1].name || child.name == brona[2].name || child.name == brona[3].name){
+								child.gameObject.SetActive(false);
 							}
 						}
 						SelectedItem.num = brona [0].num;
@@ -261,9 +261,9 @@ public class Inventory : MonoBehaviour {
 							SelectedItem.name = old.name;
 						}
 					}else if (SelectedItem.num == 0) {
-						foreach (Transform transpa in transform.parent.transform){
-							if (transpa.name == brona[0].name || transpa.name == brona[1].name || transpa.name == brona[2].name || transpa.name == brona[3].name){
-								transpa.transform.gameObject.SetActive(false);
+						foreach (Transform child in transform.parent){
+							if (child.name == brona[0].name || child.name == brona[1].name || child.name == brona[2].name || child.name == brona[3].name){
+								child.gameObject.SetActive(false);
 							}
 						}
 						SelectedItem.num = brona [1].num;
@@ -295,9 +295,9 @@ public class Inventory : MonoBehaviour {
 							SelectedItem.name = old.name;
 						}
 					}else if (SelectedItem.num == 0) {
-						foreach (Transform transpa in transform.parent.transform){
-							if (transpa.name == brona[0].name || transpa.name == brona[1].name || transpa.name == brona[2].name || transpa.name == brona[3].name){
-								transpa.transform.gameObject.SetActive(false);
+						foreach (Transform child in transform.parent){
+							if (child.name == brona[0].name || child.name == brona[1].name || child.name == brona[2].name || child.name == brona[3].name){
+								child.gameObject.SetActive(false);
 							}
 						}
 						SelectedItem.num = brona [2].num;
@@ -329,9 +329,9 @@ public class Inventory : MonoBehaviour {
 							SelectedItem.name = old.name;
 						}
 					}else if (SelectedItem.num == 0) {
-						foreach (Transform transpa in transform.parent.transform){
-							if (transpa.name == brona[0].name || transpa.name == brona[1].name || transpa.name == brona[2].name || transpa.name == brona[3].name){
-								transpa.transform.gameObject.SetActive(false);
+						foreach (Transform child in transform.parent){
+							if (child.name == brona[0].name || child.name == brona[1].name || child.name == brona[2].name || child.name == brona[3].name){
+								child.gameObject.SetActive(false);
 							}
 						}
 						SelectedItem.num = brona [3].num;
@@ -924,9 +924,9 @@ public class Inventory : MonoBehaviour {
 
 	// Hides the model of a piece of armour that leaves its slot.
 	void Hide (string model) {
-		foreach (Transform transpa in transform.parent.transform){
-			if (transpa.name == model){
-				transpa.transform.gameObject.SetActive(false);
+		foreach (Transform child in transform.parent){
+			if (child.name == model){
+				child.gameObject.SetActive(false);
 			}
 		}
 	}
