@@ -806,20 +806,20 @@ public class Inventory : MonoBehaviour {
 		}
 		if (enab == true) {
 			GUI.Box (new Rect (Screen.width / 4, Screen.height / 4, Screen.width / 2, Screen.height / 2), "");
-			int invs3 = 1;
-			int inv = 0;
+			int row = 1;
+			int column = 0;
 			for (int r = 0; r < invs.Length; r++) {
-				inv = r % 12;
-				if (inv == 0 && r > 0) {
-					invs3++;
+				column = r % 12;
+				if (column == 0 && r > 0) {
+					row++;
 				}
 				if (r>24) {
 					break;
 				}
 				// The bag's x origin is Screen.width/3.8, which is 263 at width 1000. Each cell is
-				// Screen.width/25 square, and rows of 12 step down by the same amount as invs3 grows.
+				// Screen.width/25 square, and rows of 12 step down by the same amount as row grows.
 				// Slots past index 24 are not drawn.
-				if (GUI.Button (new Rect (Screen.width / (2+(2-0.2f)) + inv * Screen.width / 25, Screen.height /3.8f + invs3 * Screen.width / 25, Screen.width / 25, Screen.width / 25), invs[r].item)) {
+				if (GUI.Button (new Rect (Screen.width / 3.8f + column * Screen.width / 25, Screen.height /3.8f + row * Screen.width / 25, Screen.width / 25, Screen.width / 25), invs[r].item)) {
 					if (SelectedItem.num > 0) {
 						// Bag slots carry the bronaa flag across moves, so armour keeps its flag
 						// while it sits in the bag. Hotbar slots and craft cells carry it too.
@@ -861,7 +861,7 @@ public class Inventory : MonoBehaviour {
 					}
 				}
 				if (invs [r].num > 1) {
-					GUI.Label (new Rect (Screen.width/(2+(2-0.2f)) + inv * Screen.width / 25, Screen.height/3.8f  + invs3 * Screen.width / 25, Screen.width / 25, Screen.width / 25), invs[r].num.ToString());
+					GUI.Label (new Rect (Screen.width/3.8f + column * Screen.width / 25, Screen.height/3.8f  + row * Screen.width / 25, Screen.width / 25, Screen.width / 25), invs[r].num.ToString());
 				}
 			}
 		}
