@@ -24,7 +24,7 @@ public class SelectCupController : MonoBehaviour {
 	/// Index of the decal being viewed. selectedNum is the one applied, and both are 0 when no
 	/// choice is saved.
 	/// </summary>
-	int currentNum1;
+	int currentNum;
 	int selectedNum;
 	int currentPrice;
 
@@ -39,7 +39,7 @@ public class SelectCupController : MonoBehaviour {
 		if(PlayerPrefs.HasKey("decal")){
 			
 			selectedNum = PlayerPrefs.GetInt("decal");
-			currentNum1 = selectedNum;
+			currentNum = selectedNum;
 		}
 		
 		Init();
@@ -54,10 +54,10 @@ public class SelectCupController : MonoBehaviour {
 	}
 	
 	public void OnBtnSelectCup(){
-		PlayerPrefs.SetInt("decal", currentNum1);
+		PlayerPrefs.SetInt("decal", currentNum);
 		selectBtn.SetActive(false);
 		selectedLbl.SetActive(true);
-		selectedNum = currentNum1;
+		selectedNum = currentNum;
 	}
 	
 	/// <summary>
@@ -69,24 +69,24 @@ public class SelectCupController : MonoBehaviour {
 			playerMoney.AddMoney(-currentPrice);
 			buyBtn.SetActive(false);
 			decalSlot[1].transform.GetChild(0).gameObject.SetActive(false);
-			PlayerPrefs.SetInt("decal"+currentNum1+"open",1);
+			PlayerPrefs.SetInt("decal"+currentNum+"open",1);
 			OnBtnSelectCup();
 		}
 	}
 	
 	public void OnBtnNextCup(){
 		// Wraps around: with 4 decals, the index after 3 is 0.
-		currentNum1++;
-		if(currentNum1 >= decals.Length){
-			currentNum1 = 0;
+		currentNum++;
+		if(currentNum >= decals.Length){
+			currentNum = 0;
 		}
 		Init();
 	}
 	
 	public void OnBtnPrevCup(){
-		currentNum1--;
-		if(currentNum1 < 0){
-			currentNum1 = decals.Length-1;
+		currentNum--;
+		if(currentNum < 0){
+			currentNum = decals.Length-1;
 		}
 		Init();
 	}
@@ -95,13 +95,13 @@ public class SelectCupController : MonoBehaviour {
 	/// Decal 0 is always owned. The slot's first child is shown only for unowned decals.
 	/// </summary>
 	void Init(){
-		decalSlot[1].GetComponent<Image>().sprite = decals[currentNum1];
+		decalSlot[1].GetComponent<Image>().sprite = decals[currentNum];
 		
-		if(PlayerPrefs.HasKey("decal"+currentNum1+"open") || currentNum1 == 0){
+		if(PlayerPrefs.HasKey("decal"+currentNum+"open") || currentNum == 0){
 			decalSlot[1].transform.GetChild(0).gameObject.SetActive(false);
 			buyBtn.SetActive(false);
 			
-			if(currentNum1 == selectedNum){
+			if(currentNum == selectedNum){
 				selectBtn.SetActive(false);
 				selectedLbl.SetActive(true);
 			}else{
@@ -116,7 +116,7 @@ public class SelectCupController : MonoBehaviour {
 		}
 		
 		// The price label is updated for owned decals too.
-		currentPrice = price[currentNum1];
+		currentPrice = price[currentNum];
 		
 		priceLbl.GetComponent<Text>().text = currentPrice.ToString() + " games";
 		

@@ -16,7 +16,7 @@ public class SelectTableController : MonoBehaviour {
 	public GameObject buyBtn;
 	public GameObject priceLbl;
 
-	int currentNum1;
+	int currentNum;
 	int selectedNum;
 	int currentPrice;
 
@@ -31,17 +31,17 @@ public class SelectTableController : MonoBehaviour {
 		if(PlayerPrefs.HasKey("table")){
 			
 			selectedNum = PlayerPrefs.GetInt("table");
-			currentNum1 = selectedNum;
+			currentNum = selectedNum;
 		}
 		
 		Init();
 	}
 	
 	public void OnBtnSelectTable(){
-		PlayerPrefs.SetInt("table", currentNum1);
+		PlayerPrefs.SetInt("table", currentNum);
 		selectBtn.SetActive(false);
 		selectedLbl.SetActive(true);
-		selectedNum = currentNum1;
+		selectedNum = currentNum;
 	}
 	
 	/// <summary>
@@ -53,15 +53,15 @@ public class SelectTableController : MonoBehaviour {
 			playerMoney.AddMoney(-currentPrice);
 			tableSlot.transform.GetChild(0).gameObject.SetActive(false);
 			buyBtn.SetActive(false);
-			PlayerPrefs.SetInt("table"+currentNum1+"open",1);
+			PlayerPrefs.SetInt("table"+currentNum+"open",1);
 			OnBtnSelectTable();
 		}
 	}
 	
 	public void OnBtnNextTable(){
-		currentNum1++;
-		if(currentNum1 >= tables.Length){
-			currentNum1 = 0;
+		currentNum++;
+		if(currentNum >= tables.Length){
+			currentNum = 0;
 		}
 		Init();
 	}
@@ -70,22 +70,22 @@ public class SelectTableController : MonoBehaviour {
 	/// Wraps around: from 0 it goes to tables.Length-1.
 	/// </summary>
 	public void OnBtnPrevTable(){
-		currentNum1--;
-		if(currentNum1 < 0){
-			currentNum1 = tables.Length-1;
+		currentNum--;
+		if(currentNum < 0){
+			currentNum = tables.Length-1;
 		}
 		Init();
 	}
 	
 	void Init(){
-		tableSlot.GetComponent<Image>().sprite = tables[currentNum1];
+		tableSlot.GetComponent<Image>().sprite = tables[currentNum];
 		
 		// Table 0 is always owned. The slot's first child is shown only for unowned tables.
-		if(PlayerPrefs.HasKey("table"+currentNum1+"open") || currentNum1 == 0){
+		if(PlayerPrefs.HasKey("table"+currentNum+"open") || currentNum == 0){
 			tableSlot.transform.GetChild(0).gameObject.SetActive(false);
 			buyBtn.SetActive(false);
 			
-			if(currentNum1 == selectedNum){
+			if(currentNum == selectedNum){
 				selectBtn.SetActive(false);
 				selectedLbl.SetActive(true);
 			}else{
@@ -99,7 +99,7 @@ public class SelectTableController : MonoBehaviour {
 			selectedLbl.SetActive(false);
 		}
 		
-		currentPrice = price[currentNum1];
+		currentPrice = price[currentNum];
 		
 		priceLbl.GetComponent<Text>().text = currentPrice.ToString() + " games";
 		
