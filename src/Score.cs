@@ -32,8 +32,7 @@ public class Score : MonoBehaviour {
 	/// <summary>
 	/// The hash is taken from the same ToString text that LoadScore hashes again.
 	/// </summary>
-	public void SaveScore(string levelName,float _score){
-		float score = _score;
+	public void SaveScore(string levelName,float score){
 		PlayerPrefs.SetFloat("score"+levelName,score);
 		PlayerPrefs.SetString(Utilities.scoreVerifyField + string.Empty + levelName,
 		                      Utilities.Md5Sum(score.ToString()));
