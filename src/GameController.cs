@@ -146,8 +146,8 @@ public class GameController : MonoBehaviour {
 		else if (allLevelsCompleted) {
 			startStopBtn.GetComponentInChildren<Text>().text = "Start";
 			
-			leftPanel.gameObject.SetActive(true);
-			rightPanel.gameObject.SetActive(true);
+			leftPanel.SetActive(true);
+			rightPanel.SetActive(true);
 			
 			GetComponent <PlayerMoney>().AddMoney(1);
 			
@@ -200,13 +200,13 @@ public class GameController : MonoBehaviour {
 			NextSlot ();
 		}
 		else if (outlinesCount == outlines.Length - 1) {
-			leftPanel.gameObject.SetActive(false);
-			rightPanel.gameObject.SetActive(false);
+			leftPanel.SetActive(false);
+			rightPanel.SetActive(false);
 		}
 		else {
 			// When both panels are hidden, pick a side that still has an empty slot. The right
 			// side is checked second, so it wins if both qualify.
-			if (!leftPanel.gameObject.activeSelf && !rightPanel.gameObject.activeSelf) {
+			if (!leftPanel.activeSelf && !rightPanel.activeSelf) {
 				foreach (GameObject go in leftSlots) {
 					if (go.transform.childCount == 0) {
 						activeleftPanel = true;
@@ -221,8 +221,8 @@ public class GameController : MonoBehaviour {
 				}
 			}
 			
-			leftPanel.gameObject.SetActive(activeleftPanel);
-			rightPanel.gameObject.SetActive(!activeleftPanel);
+			leftPanel.SetActive(activeleftPanel);
+			rightPanel.SetActive(!activeleftPanel);
 			
 			if (!activeleftPanel) {
 				curRightSlot--;
@@ -243,12 +243,12 @@ public class GameController : MonoBehaviour {
 			// Undoes NextStep. Returns early once a counter is back at its array length, so it
 			// never indexes past the end.
 			if (++outlinesCount == outlines.Length - 1) {
-				leftPanel.gameObject.SetActive(false);
-				rightPanel.gameObject.SetActive(false);
+				leftPanel.SetActive(false);
+				rightPanel.SetActive(false);
 			}
 			else {
-				leftPanel.gameObject.SetActive(!activeleftPanel);
-				rightPanel.gameObject.SetActive(activeleftPanel);
+				leftPanel.SetActive(!activeleftPanel);
+				rightPanel.SetActive(activeleftPanel);
 			}
 			
 			if (!activeleftPanel) {
@@ -313,8 +313,8 @@ public class GameController : MonoBehaviour {
 	}
 	
 	private void ChangeSidePanel() {
-		leftPanel.gameObject.SetActive(!activeleftPanel);
-		rightPanel.gameObject.SetActive(activeleftPanel);
+		leftPanel.SetActive(!activeleftPanel);
+		rightPanel.SetActive(activeleftPanel);
 		activeleftPanel = !activeleftPanel;
 	}
 	

@@ -123,13 +123,13 @@ public class SelectCupController : MonoBehaviour {
 	}
 
 	public void OnBtnSelectCups(){
-		selectCupGui.gameObject.SetActive(true);
-		selectTableGui.gameObject.SetActive(false);
+		selectCupGui.SetActive(true);
+		selectTableGui.SetActive(false);
 	}
 
 	public void OnBtnSelectTables(){
-		selectCupGui.gameObject.SetActive(false);
-		selectTableGui.gameObject.SetActive(true);
+		selectCupGui.SetActive(false);
+		selectTableGui.SetActive(true);
 	}
 
 	public void OnBtnSelectBackgrounds(){

@@ -89,10 +89,6 @@ namespace UnityEngine {
 
 		public Transform transform { get; }
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public bool activeSelf {
 			get { return active; }
 		}
