@@ -216,11 +216,7 @@ public class Inventory : MonoBehaviour {
 							brona [0].num = SelectedItem.num;
 							brona [0].name = SelectedItem.name;
 							brona [0].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = old.bronaa;
-							SelectedItem.num = old.num;
-							SelectedItem.item = old.item;
-							SelectedItem.items = old.items;
-							SelectedItem.name = old.name;
+							SelectedItem = old;
 						}
 					}else if (SelectedItem.num == 0) {
 						// Taking armour out with an empty hand first hides every sibling named
@@ -254,11 +250,7 @@ public class Inventory : MonoBehaviour {
 							brona [1].num = SelectedItem.num;
 							brona [1].name = SelectedItem.name;
 							brona [1].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = old.bronaa;
-							SelectedItem.num = old.num;
-							SelectedItem.item = old.item;
-							SelectedItem.items = old.items;
-							SelectedItem.name = old.name;
+							SelectedItem = old;
 						}
 					}else if (SelectedItem.num == 0) {
 						foreach (Transform child in transform.parent){
@@ -288,11 +280,7 @@ public class Inventory : MonoBehaviour {
 							brona [2].num = SelectedItem.num;
 							brona [2].name = SelectedItem.name;
 							brona [2].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = old.bronaa;
-							SelectedItem.num = old.num;
-							SelectedItem.item = old.item;
-							SelectedItem.items = old.items;
-							SelectedItem.name = old.name;
+							SelectedItem = old;
 						}
 					}else if (SelectedItem.num == 0) {
 						foreach (Transform child in transform.parent){
@@ -322,11 +310,7 @@ public class Inventory : MonoBehaviour {
 							brona [3].num = SelectedItem.num;
 							brona [3].name = SelectedItem.name;
 							brona [3].bronaa = SelectedItem.bronaa;
-							SelectedItem.bronaa = old.bronaa;
-							SelectedItem.num = old.num;
-							SelectedItem.item = old.item;
-							SelectedItem.items = old.items;
-							SelectedItem.name = old.name;
+							SelectedItem = old;
 						}
 					}else if (SelectedItem.num == 0) {
 						foreach (Transform child in transform.parent){
@@ -476,11 +460,7 @@ public class Inventory : MonoBehaviour {
 						k12.item = SelectedItem.item;
 						k12.items = SelectedItem.items;
 						k12.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k12.num;
 						SelectedItem.name = k12.name;
@@ -501,11 +481,7 @@ public class Inventory : MonoBehaviour {
 						k22.item = SelectedItem.item;
 						k22.items = SelectedItem.items;
 						k22.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k22.num;
 						SelectedItem.name = k22.name;
@@ -526,11 +502,7 @@ public class Inventory : MonoBehaviour {
 						k32.item = SelectedItem.item;
 						k32.items = SelectedItem.items;
 						k32.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k32.num;
 						SelectedItem.name = k32.name;
@@ -551,11 +523,7 @@ public class Inventory : MonoBehaviour {
 						k42.item = SelectedItem.item;
 						k42.items = SelectedItem.items;
 						k42.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k42.num;
 						SelectedItem.name = k42.name;
@@ -576,11 +544,7 @@ public class Inventory : MonoBehaviour {
 						k52.item = SelectedItem.item;
 						k52.items = SelectedItem.items;
 						k52.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k52.num;
 						SelectedItem.name = k52.name;
@@ -601,11 +565,7 @@ public class Inventory : MonoBehaviour {
 						k62.item = SelectedItem.item;
 						k62.items = SelectedItem.items;
 						k62.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k62.num;
 						SelectedItem.name = k62.name;
@@ -626,11 +586,7 @@ public class Inventory : MonoBehaviour {
 						k72.item = SelectedItem.item;
 						k72.items = SelectedItem.items;
 						k72.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k72.num;
 						SelectedItem.name = k72.name;
@@ -651,11 +607,7 @@ public class Inventory : MonoBehaviour {
 						k82.item = SelectedItem.item;
 						k82.items = SelectedItem.items;
 						k82.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k82.num;
 						SelectedItem.name = k82.name;
@@ -676,11 +628,7 @@ public class Inventory : MonoBehaviour {
 						k92.item = SelectedItem.item;
 						k92.items = SelectedItem.items;
 						k92.bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}else if (SelectedItem.num == 0) {
 						SelectedItem.num = k92.num;
 						SelectedItem.name = k92.name;
@@ -781,11 +729,7 @@ public class Inventory : MonoBehaviour {
 						panel [r].item = SelectedItem.item;
 						panel [r].items = SelectedItem.items;
 						panel [r].bronaa = SelectedItem.bronaa;
-						SelectedItem.num = old.num;
-						SelectedItem.name = old.name;
-						SelectedItem.item = old.item;
-						SelectedItem.items = old.items;
-						SelectedItem.bronaa = old.bronaa;
+						SelectedItem = old;
 					}
 				} else if (panel[r].num > 0) {
 					SelectedItem.num = panel [r].num;
@@ -841,11 +785,7 @@ public class Inventory : MonoBehaviour {
 							invs [r].item = SelectedItem.item;
 							invs [r].items = SelectedItem.items;
 							invs [r].bronaa = SelectedItem.bronaa;
-							SelectedItem.num = old.num;
-							SelectedItem.name = old.name;
-							SelectedItem.item = old.item;
-							SelectedItem.items = old.items;
-							SelectedItem.bronaa = old.bronaa;
+							SelectedItem = old;
 						}
 					} else if (invs[r].num > 0) {
 						SelectedItem.num = invs [r].num;
